@@ -1,0 +1,74 @@
+using System;
+using System.Windows.Forms;
+
+namespace brabeBex
+{
+	internal class BrowserForm : Form
+	{
+		private System.ComponentModel.Container components = null;
+		private string BrowserURL = "";
+		private WebBrowser BrowserThingie;
+		internal BrowserForm(string inTag,string inMessage)
+		{
+			InitializeComponent();
+
+			if(!string.IsNullOrEmpty(inTag))
+			{
+				if(!string.IsNullOrEmpty(inMessage))
+				{
+					// The message takes the place of the ".html" suffix and is added unchanged
+					// after the lower-cased topic and a dot.
+					BrowserURL = BrowserURL + inTag.ToLower() + "." + inMessage;
+				}
+				else
+				{
+					// Without a message the page is the lower-cased topic plus ".html", so "Setup"
+					// gives "setup.html".
+					BrowserURL = BrowserURL + inTag.ToLower() + ".html";
+				}
+			}
+		}
+
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components!=null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose(disposing);
+		}
+		private void InitializeComponent()
+		{
+			BrowserThingie = new System.Windows.Forms.WebBrowser();
+			this.SuspendLayout();
+			BrowserThingie.Dock = System.Windows.Forms.DockStyle.Fill;
+			BrowserThingie.Location = new System.Drawing.Point(0,0);
+			BrowserThingie.Margin = new System.Windows.Forms.Padding(0);
+			BrowserThingie.MinimumSize = new System.Drawing.Size(20,20);
+			BrowserThingie.Name = "Browser"; 
+			BrowserThingie.Size = new System.Drawing.Size(772, 550);
+			BrowserThingie.TabIndex = 2;
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+			this.ClientSize = new System.Drawing.Size(772, 550);
+			this.Controls.Add(BrowserThingie);
+			this.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.ForeColor = System.Drawing.Color.DimGray;
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.Margin = new System.Windows.Forms.Padding(4);
+			this.Name = "DiagForm";
+			this.Text = "";
+			this.Load += new System.EventHandler(this.BrowserForm_Load);
+			this.ResumeLayout(false);
+		}
+
+		private void BrowserForm_Load(object sender, EventArgs e)
+		{
+			this.Text = "";
+			BrowserThingie.Navigate(BrowserURL);
+			this.Text = "";
+		}
+	}
+}
