@@ -1505,10 +1505,11 @@ namespace brabeBex
                                     columns.Add(new List<string>());
                                     columnTotal++;
                                     // padColumns is false while the first line is read, so columns
-                                    // created there get no leading nulls.
+                                    // created there get no leading nulls. Later they get one null
+                                    // for each earlier record: column 0's count less the current one.
                                     if (padColumns)
                                     {
-                                        for (int k = 0; k < lineIndex - 1; k++)
+                                        for (int k = 0; k < columns[0].Count - 1; k++)
                                         {
                                             columns[column].Add(null);
                                         }
@@ -1552,7 +1553,7 @@ namespace brabeBex
                                 columnTotal++;
                                 if (padColumns)
                                 {
-                                    for (int k = 0; k < lineIndex - 1; k++)
+                                    for (int k = 0; k < columns[0].Count - 1; k++)
                                     {
                                         columns[column].Add(null);
                                     }
@@ -1583,14 +1584,14 @@ namespace brabeBex
                             }
                             else if (lineIndex + 1 < csv.Count)
                             {
-                                string nextLine = csv[lineIndex + 1];
+                                string nextLine = csv[++lineIndex];
                                 if (nextLine == null)
                                 {
                                     nextLine = string.Empty;
                                 }
                                 // Joining with Environment.NewLine keeps a line break that sat
                                 // inside a quoted field. The scan carries on because length now
-                                // covers the joined text.
+                                // covers the joined text, and the joined line is not read again.
                                 line = string.Concat(line, Environment.NewLine, nextLine);
                                 chars = line.ToCharArray();
                                 length = chars.Length;
