@@ -577,7 +577,7 @@ namespace brabeBex
                                             overflow++;
                                             if (pattern == 1)
                                             {
-                                                for (int little = 0; little < widest - 1; little++)
+                                                for (int little = 0; little < widest; little++)
                                                 {
                                                     csvRows[row].Add(null);
                                                 }
@@ -632,7 +632,7 @@ namespace brabeBex
                                         overflow++;
                                         if (pattern == 1)
                                         {
-                                            for (int little = 0; little < widest - 1; little++)
+                                            for (int little = 0; little < widest; little++)
                                             {
                                                 csvRows[row].Add(null);
                                             }
@@ -641,11 +641,13 @@ namespace brabeBex
                                     // check for quotes at fromIndex and end of line to handle edge case strings..
                                     if ((fromIndex + 1 >= arrLen) || arSLine[fromIndex] != quote || (arSLine[fromIndex] == quote && arSLine[arrLen - 1] == quote))
                                     {
-                                        if (fromIndex + 1 >= arrLen)
+                                        // A line ending in the separator gives a null last cell; a
+                                        // one-character last cell is kept as text.
+                                        if (fromIndex + 1 > arrLen)
                                         {
                                             csvRows[row].Add(null);
                                         }
-                                        else if (arSLine[fromIndex] != quote)
+                                        else if (arSLine[fromIndex] != quote || fromIndex + 1 == arrLen)
                                         {
                                             csvRows[row].Add(new string(arSLine, fromIndex, arrLen - fromIndex));
                                         }
@@ -925,9 +927,9 @@ namespace brabeBex
         {
             // The key is inserted into the pattern unescaped, so regex metacharacters in it take
             // effect. The pattern expects compact JSON with no whitespace after the colon, and the
-            // lazy match stops before the first optional quote followed by ',' or '}'. For
-            // {"id":"42","x":1} and key id, the matched text is 42.
-            var m = Regex.Match((string)json, string.Format(@"(?<=""{0}""\:""?).*?(?=""?[,}}])", key));
+            // lazy group stops before the first optional quote followed by ',' or '}'. For
+            // {"id":"42","x":1} and key id, group 1 is 42.
+            var m = Regex.Match((string)json, string.Format(@"(?<=""{0}""\:)""?(.*?)(?=""?[,}}])", key));
             if (!m.Success)
                 return string.Empty;
             return (m.Groups["1"].Value);

@@ -33,12 +33,13 @@ namespace brabeBex.Tests
         [Fact]
         public void RewriteSettingsLeavesTheFileAloneForASkippedOrUnknownKey()
         {
-            using (SettingsFile file = new SettingsFile(Line("Acme", "one"), Line("Beta", "two")))
+            string skipped = ResourceStrings.GetString(0x0BEC) + "Acme";
+            using (SettingsFile file = new SettingsFile(Line(skipped, "one"), Line("Beta", "two")))
             {
                 brabeBex plugin = new brabeBex();
-                plugin.RewriteSettings(ResourceStrings.GetString(0x0BEC) + "Acme");
+                plugin.RewriteSettings(skipped);
                 plugin.RewriteSettings("Gamma");
-                Assert.Equal(new[] { Line("Acme", "one"), Line("Beta", "two") }, file.Lines);
+                Assert.Equal(new[] { Line(skipped, "one"), Line("Beta", "two") }, file.Lines);
             }
         }
 
