@@ -70,6 +70,23 @@ namespace brabeBex.Tests
         }
 
         [Fact]
+        public void DatesTakeTheFixedDateThenTheRelativeChoiceThenTheFallback()
+        {
+            brabeBex plugin = new brabeBex();
+            foreach (int[] keys in new[] { new[] { 616, 638, 656 }, new[] { 1014, 1032, 1046 } })
+            {
+                string method = keys[0] == 616 ? "FormatRelativeDate" : "FormatPeriodDate";
+                MethodInfo format = typeof(brabeBex).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+                plugin._variables = new Dictionary<string, object>() { { Key(keys[0]), "20260105" }, { Key(keys[1]), "unknown" }, { Key(keys[2]), "20260101" } };
+                Assert.Equal("20260105", format.Invoke(plugin, null));
+                plugin._variables.Remove(Key(keys[0]));
+                Assert.Equal("", format.Invoke(plugin, null));
+                plugin._variables.Remove(Key(keys[1]));
+                Assert.Equal("20260101", format.Invoke(plugin, null));
+            }
+        }
+
+        [Fact]
         public void FunctionGivesAnEmptyTableWithoutReportTypeAndAnErrorTableWhenTheRequestFails()
         {
             brabeBex plugin = new brabeBex();
