@@ -31,8 +31,8 @@ namespace brabeBex
 
         /// <summary>
         /// Asks the account service for the accounts of a saved profile, sending the profile's stored
-        /// access token. The answer is CSV with a header line; the first column's values are the
-        /// accounts.
+        /// access token in the header that the report request carries it in. The answer is CSV with
+        /// a header line; the first column's values are the accounts.
         /// </summary>
         internal List<string> FetchAccounts(string name)
         {

@@ -111,7 +111,7 @@ namespace Host
             if (parts == null)
             {
                 Console.WriteLine("(no table: " + result + ")");
-                return 1;
+                return 0;
             }
             Dictionary<int, int> kinds = (Dictionary<int, int>)parts[0];
             Dictionary<int, string> names = (Dictionary<int, string>)parts[1];

@@ -91,7 +91,7 @@ namespace brabeBex.Tests
         {
             brabeBex plugin = new brabeBex();
             plugin._variables = new Dictionary<string, object>() { { Key(3510), "Acme" } };
-            Assert.Equal(0, Assert.IsType<SheetTable>(plugin.RunFunctionReports("")).ColumnNames.Count);
+            Assert.Empty(Assert.IsType<SheetTable>(plugin.RunFunctionReports("")).ColumnNames);
 
             string endpoint = brabeBex.ApiEndpoint;
             try
