@@ -311,7 +311,7 @@ namespace brabeBex
         /// Loads column-major string data where row 0 may be a header. columns[0].Count sets the
         /// row count, and every column needs at least that many entries. Detection tolerates short
         /// columns through ElementAtOrDefault, but the fill loops index directly and throw. An
-        /// empty columns list throws at columns[0].
+        /// empty columns list loads no columns and no rows.
         /// </summary>
         internal void LoadTypedRows(List<List<string>> columns, bool hasHeader, string dateFormat, Dictionary<int, string> columnFormats, string decimalSeparator, string groupSeparator)
         {
@@ -332,7 +332,7 @@ namespace brabeBex
             rowCount = 0;
             int column = 0;
             int firstRow = 0;
-            int lastRow = columns[0].Count - 1;
+            int lastRow = columns.Count > 0 ? columns[0].Count - 1 : -1;
 
             for (int source = 0; source <= columns.Count - 1; source++)
             {
@@ -1495,7 +1495,7 @@ namespace brabeBex
                         // Separators count only outside quotes. Each quote flips the state, so a
                         // doubled quote inside a quoted field flips it twice and leaves the field
                         // open.
-                        while (outsideQuotes && matched < separatorLength && chars[i + matched] == separatorChars[matched])
+                        while (outsideQuotes && matched < separatorLength && i + matched < length && chars[i + matched] == separatorChars[matched])
                         {
                             matched++;
                             if (matched == separatorLength)

@@ -11,7 +11,7 @@ namespace brabeBex
         #region FUNCTIONS
         /// <summary>
         /// Returns a string as it is, the first item of a list, or ToString() for any other type. A
-        /// missing key gives "".
+        /// missing key or an empty list gives "".
         /// </summary>
         private string GetVariableText(string key) //Function than can find single strig parameter
         {
@@ -24,7 +24,7 @@ namespace brabeBex
                 }
                 else if (tmp.GetType() == typeof(List<string>))
                 {
-                    return ((List<string>)_variables[key])[0];
+                    return ((List<string>)_variables[key]).DefaultIfEmpty("").First();
                 }
                 else
                 {
@@ -389,9 +389,9 @@ namespace brabeBex
         }
 
         /// <summary>
-        /// Adds a string value, or the first item of a list, under the settings key. Other types
-        /// are skipped. NameValueCollection.Add on a name that already exists joins the new value
-        /// to the old one with a comma.
+        /// Adds a string value, or the first item of a non-empty list, under the settings key.
+        /// Other types and empty lists are skipped. NameValueCollection.Add on a name that already
+        /// exists joins the new value to the old one with a comma.
         /// </summary>
         private NameValueCollection FillNameValues(NameValueCollection nvc, string key)
         {
@@ -401,7 +401,7 @@ namespace brabeBex
                 {
                     nvc.Add(key, (string)_variables[key]);
                 }
-                else if (_variables[key].GetType() == typeof(List<string>))
+                else if (_variables[key].GetType() == typeof(List<string>) && ((List<string>)_variables[key]).Count > 0)
                 {
                     string value = ((List<string>)_variables[key])[0];
 

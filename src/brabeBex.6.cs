@@ -180,10 +180,14 @@ namespace brabeBex
                             return CreateErrorValues(lLines[0]);
                         }
 
-                        // The first line is always dropped before parsing. The last line is
-                        // dropped only when it starts with the given prefix.
-                        RemoveItemAt(lLines, 0);
-                        if (StartsWithString(lLines[GetListCount(lLines) - 1], ResourceStrings.eHJNYN113(4366)))
+                        // The first line, when there is one, is always dropped before parsing.
+                        // The last line is dropped only when it starts with the given prefix. A
+                        // response with no lines left gives an empty table.
+                        if (GetListCount(lLines) > 0)
+                        {
+                            RemoveItemAt(lLines, 0);
+                        }
+                        if (GetListCount(lLines) > 0 && StartsWithString(lLines[GetListCount(lLines) - 1], ResourceStrings.eHJNYN113(4366)))
                         {
                             RemoveItemAt(lLines, GetListCount(lLines) - 1);
                         }

@@ -87,10 +87,13 @@ namespace brabeBex.Tests
         }
 
         [Fact]
-        public void FunctionGivesAnEmptyTableWithoutReportTypeAndAnErrorTableWhenTheRequestFails()
+        public void FunctionGivesAnEmptyTableWithoutReportTypeOrWithoutReportLines()
         {
             brabeBex plugin = new brabeBex();
             plugin._variables = new Dictionary<string, object>() { { Key(3510), "Acme" } };
+            Assert.Empty(Assert.IsType<SheetTable>(plugin.RunFunctionReports("")).ColumnNames);
+            // A profile handed in as an empty list reads as no profile.
+            plugin._variables[Key(3510)] = new List<string>();
             Assert.Empty(Assert.IsType<SheetTable>(plugin.RunFunctionReports("")).ColumnNames);
 
             string endpoint = brabeBex.ApiEndpoint;
@@ -98,9 +101,11 @@ namespace brabeBex.Tests
             {
                 brabeBex.ApiEndpoint = "http://127.0.0.1:" + Loopback.FreePort() + "/reports";
                 plugin._variables[Key(3626)] = "R1";
+                // The request's method is a hidden string, so no request is sent and no line
+                // comes back: a typed table with no columns, not an ERROR table.
                 SheetTable table = new SheetTable(plugin.RunFunctionReports(""));
-                Assert.Equal("ERROR", table.ColumnNames[0]);
-                Assert.StartsWith(Key(4498), Assert.Single(table.TextColumns[0]));
+                Assert.Empty(table.ColumnNames);
+                Assert.Equal(0, table.MaxRowCount());
             }
             finally
             {

@@ -40,6 +40,14 @@ namespace brabeBex.Tests
         }
 
         [Fact]
+        public void ParseCsvRecordsReadsOnAfterALineEndingInPartOfALongerSeparator()
+        {
+            List<List<string>> columns = SheetTable.ParseCsvRecords(new List<string>() { "1;;2;", "3;;4" }, ";;");
+            Assert.Equal(new[] { "1", "3" }, columns[0]);
+            Assert.Equal(new[] { "2;", "4" }, columns[1]);
+        }
+
+        [Fact]
         public void ParseCsvRecordsJoinsAQuotedFieldOverTwoLinesIntoOneRecord()
         {
             List<List<string>> columns = Parse("\"x", "y\",z", "p,q");
