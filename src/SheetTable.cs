@@ -1038,8 +1038,9 @@ namespace brabeBex
 
                 // Names compare exactly, including case and surrounding spaces. A match of the
                 // same kind receives the rows. A match with another stored kind turns the column
-                // into text, converting existing values through GetColumnText. A match with an
-                // empty column gets a fresh array of the incoming kind.
+                // into text, converting existing values through GetColumnText, unless the incoming
+                // cells were all empty: then the column keeps its kind and its new rows stay null.
+                // A match with an empty column gets a fresh array of the incoming kind.
                 int match = -1;
                 for (int index = 0; index < columnCount; index++)
                 {
@@ -1052,7 +1053,7 @@ namespace brabeBex
                         match = index;
                         break;
                     }
-                    if (ColumnKinds[index] > 0)
+                    if (ColumnKinds[index] > 0 && kind > 0)
                     {
                         kind = 1;
                         string[] converted = result.GetColumnText(index);
@@ -1697,7 +1698,7 @@ namespace brabeBex
                         {
                             valueKind = 3;
                         }
-                        else if (ToNumber(value, numberFormat).HasValue && value[0] != '0')
+                        else if (ToNumber(value, numberFormat).HasValue && (value[0] != '0' || ToNumber(value, numberFormat) < 1d))
                         {
                             valueKind = 2;
                         }
