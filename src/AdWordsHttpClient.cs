@@ -32,9 +32,10 @@ namespace brabeBex
             postData.Add("PARAM_NAME", (string)customerId);
             json = ReadResponseText("POST", brabeBex.ApiVersion, headers, postData);
 
-            // A reply with this prefix is returned unparsed. Anything else goes through
-            // FindJsonValue, which returns null when the key is absent.
-            if (json.StartsWith("Could not resolve host"))
+            // A reply with one of these prefixes, such as the "Error: " text of a failed request,
+            // is returned unparsed. Anything else goes through FindJsonValue, which returns null
+            // when the key is absent.
+            if (json.StartsWith("Could not resolve host") || json.StartsWith("Error: "))
             {
                 return json;
             }
@@ -481,8 +482,10 @@ namespace brabeBex
                     retVal = "Not Found";
                     break;
                 case 409:
-                case 406:
                     retVal = "Conflict";
+                    break;
+                case 406:
+                    retVal = "Not Acceptable";
                     break;
                 case 415:
                     retVal = "Unsupported Media Type";

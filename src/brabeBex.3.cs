@@ -206,7 +206,8 @@ namespace brabeBex
 
     /// <summary>
     /// Both settings must have the same type, either both lists or both strings. A mixed pair emits
-    /// nothing. Rows where either the name or the value is empty are skipped.
+    /// nothing. Rows where either the name or the value is empty or missing are skipped. For name
+    /// X and value 1 the entry is "Custom:X='1'".
     /// </summary>
     private List<StringBuilder> AppendRangeFilters(List<StringBuilder> result, string custom, string value)
     {
@@ -217,17 +218,17 @@ namespace brabeBex
 
         for (int i = 0; i < c.Count; i++)
         {
-          if (!string.IsNullOrEmpty(c[i]) && !string.IsNullOrEmpty(v[i]))
+          if (!string.IsNullOrEmpty(c[i]) && i < v.Count && !string.IsNullOrEmpty(v[i]))
           {
             if (i < result.Count)
             {
               if (result[i].Length > 0)
                 result[i].Append(";");
-              result[i].Append("Custom:").Append(c[i]).Append('=').Append(v[i]).Append("'");
+              result[i].Append("Custom:").Append(c[i]).Append("='").Append(v[i]).Append("'");
             }
             else
             {
-              result.Add(new StringBuilder("Custom:").Append(c[i]).Append('=').Append(v[i]).Append("'"));
+              result.Add(new StringBuilder("Custom:").Append(c[i]).Append("='").Append(v[i]).Append("'"));
             }
           }
         }
@@ -242,11 +243,11 @@ namespace brabeBex
           {
             if (result[0].Length > 0)
               result[0].Append(";");
-            result[0].Append("Custom:").Append(c).Append('=').Append(v).Append("'");
+            result[0].Append("Custom:").Append(c).Append("='").Append(v).Append("'");
           }
           else
           {
-            result.Add(new StringBuilder("Custom:").Append(c).Append('=').Append(v).Append("'"));
+            result.Add(new StringBuilder("Custom:").Append(c).Append("='").Append(v).Append("'"));
           }
         }
       }

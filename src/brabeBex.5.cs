@@ -45,13 +45,14 @@ namespace brabeBex
                 if (line.StartsWith(key + Resources.ResourceStrings.GetString(0x0BBC)))
                 {
                     found = true;
+                    string lineKey = key;
                     if (disabled)
                     {
-                        key = Resources.ResourceStrings.GetString(0x0BC2) + key;
+                        lineKey = Resources.ResourceStrings.GetString(0x0BC2) + key;
                     }
                     // Every matching line is replaced, so duplicate entries of one key all get the
                     // new value.
-                    lines.Add(key + Resources.ResourceStrings.GetString(0x0BC8) + storedValue);
+                    lines.Add(lineKey + Resources.ResourceStrings.GetString(0x0BC8) + storedValue);
                 }
                 else
                 {
