@@ -16,9 +16,9 @@ namespace brabeBex
 			{
 				if(!string.IsNullOrEmpty(inMessage))
 				{
-					// The message takes the place of the ".html" suffix and is added unchanged
-					// after the lower-cased topic and a dot.
-					BrowserURL = BrowserURL + inTag.ToLower() + "." + inMessage;
+					// The page is still the lower-cased topic plus ".html"; the message follows it
+					// unchanged as the query.
+					BrowserURL = BrowserURL + inTag.ToLower() + ".html?" + inMessage;
 				}
 				else
 				{

@@ -93,7 +93,7 @@ namespace brabeBex {
                     LoadProfiles();
                 }
             } else if (command.Equals(ResourceStrings.eHJNYN113(108784))) {
-                if (profileListBox.SelectedItem != null) {
+                if (profileListBox.SelectedItem != null && accountComboBox.SelectedItem != null) {
                     string name = profileListBox.SelectedItem.ToString();
                     // The marker is stripped by dropping the first character, so it must stay one
                     // character long.

@@ -340,9 +340,9 @@ namespace brabeBex
 
             if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(1266), StringComparison.Ordinal))
             {
-                // Goes back 7 minus DayOfWeek days, and Sunday gives 0. Example: Wednesday (3)
-                // goes back 4 days.
-                offset = (int)today.DayOfWeek;
+                // The Saturday before this week's Sunday: goes back DayOfWeek plus one days, so
+                // Sunday gives yesterday. Example: Wednesday (3) goes back 4 days.
+                offset = -(int)today.DayOfWeek - 1;
                 if (offset > 0)
                 {
                     offset -= 7;
