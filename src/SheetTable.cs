@@ -721,7 +721,7 @@ namespace brabeBex
             {
                 for (int row = firstRow; row <= lastRow; row++)
                 {
-                    object cell = GetCellValue(data, row, firstColumn);
+                    object cell = data[row, firstColumn];
                     if (cell == null || string.IsNullOrEmpty(cell.ToString()))
                     {
                         lastRow = row - 1;
@@ -748,7 +748,7 @@ namespace brabeBex
 
                 for (int row = scanStart; row <= scanEnd; row++)
                 {
-                    object cell = GetCellValue(data, row, source);
+                    object cell = data[row, source];
                     if (cell == null || string.IsNullOrEmpty(cell.ToString()))
                     {
                         // When an empty cell is the first one sampled, sampling for this column
@@ -828,7 +828,7 @@ namespace brabeBex
                     string[] values = new string[length];
                     for (int row = dataStart; row <= lastRow; row++)
                     {
-                        values[row - dataStart] = ToString(GetCellValue(data, row, source));
+                        values[row - dataStart] = ToString(data[row, source]);
                     }
                     TextColumns.Add(column, values);
                     textColumnCount = TextColumns.Count;
@@ -842,7 +842,7 @@ namespace brabeBex
                     double?[] values = new double?[length];
                     for (int row = dataStart; row <= lastRow; row++)
                     {
-                        values[row - dataStart] = ToNumber(GetCellValue(data, row, source));
+                        values[row - dataStart] = ToNumber(data[row, source]);
                     }
                     NumberColumns.Add(column, values);
                     numberColumnCount = NumberColumns.Count;
@@ -856,7 +856,7 @@ namespace brabeBex
                     DateTime?[] values = new DateTime?[length];
                     for (int row = dataStart; row <= lastRow; row++)
                     {
-                        values[row - dataStart] = ToDate(GetCellValue(data, row, source));
+                        values[row - dataStart] = ToDate(data[row, source]);
                     }
                     DateColumns.Add(column, values);
                     dateColumnCount = DateColumns.Count;
@@ -868,7 +868,7 @@ namespace brabeBex
 
                 if (hasHeader)
                 {
-                    object header = GetCellValue(data, data.GetLowerBound(0), source);
+                    object header = data[data.GetLowerBound(0), source];
                     if (header == null || string.IsNullOrEmpty(header.ToString()))
                     {
                         // A blank header gives an empty name, not a generated one.
@@ -962,7 +962,7 @@ namespace brabeBex
             for (int source = firstColumn; source <= lastColumn; source++)
             {
                 string name = "";
-                object header = GetCellValue(data, firstRow, source);
+                object header = data[firstRow, source];
                 if (header != null && !string.IsNullOrEmpty(header.ToString()))
                 {
                     name = header.ToString();
@@ -985,7 +985,7 @@ namespace brabeBex
                 // Uses the same cap and runtime-type rules as LoadArray.
                 for (int row = firstRow + 1; row <= scanEnd; row++)
                 {
-                    object cell = GetCellValue(data, row, source);
+                    object cell = data[row, source];
                     if (cell == null || string.IsNullOrEmpty(cell.ToString()))
                     {
                         continue;
@@ -1092,7 +1092,7 @@ namespace brabeBex
                         {
                             // Incoming rows land after the existing ones. With 10 existing rows
                             // and data rows 2 to 5, they fill positions 10 to 13.
-                            values[row - dataStart + rowCount] = ToString(GetCellValue(data, row, source));
+                            values[row - dataStart + rowCount] = ToString(data[row, source]);
                         }
                         result.addColumn(values, name);
                     }
@@ -1101,7 +1101,7 @@ namespace brabeBex
                         double?[] values = new double?[totalRows];
                         for (int row = dataStart; row <= lastRow; row++)
                         {
-                            values[row - dataStart + rowCount] = ToNumber(GetCellValue(data, row, source));
+                            values[row - dataStart + rowCount] = ToNumber(data[row, source]);
                         }
                         result.addColumn(values, name);
                     }
@@ -1110,7 +1110,7 @@ namespace brabeBex
                         DateTime?[] values = new DateTime?[totalRows];
                         for (int row = dataStart; row <= lastRow; row++)
                         {
-                            values[row - dataStart + rowCount] = ToDate(GetCellValue(data, row, source));
+                            values[row - dataStart + rowCount] = ToDate(data[row, source]);
                         }
                         result.addColumn(values, name);
                     }
@@ -1122,7 +1122,7 @@ namespace brabeBex
                         string[] values = result.TextColumns[match];
                         for (int row = dataStart; row <= lastRow; row++)
                         {
-                            values[row - dataStart + rowCount] = ToString(GetCellValue(data, row, source));
+                            values[row - dataStart + rowCount] = ToString(data[row, source]);
                         }
                     }
                     else if (kind == 2)
@@ -1130,7 +1130,7 @@ namespace brabeBex
                         double?[] values = result.NumberColumns[match];
                         for (int row = dataStart; row <= lastRow; row++)
                         {
-                            values[row - dataStart + rowCount] = ToNumber(GetCellValue(data, row, source));
+                            values[row - dataStart + rowCount] = ToNumber(data[row, source]);
                         }
                     }
                     else if (kind == 3)
@@ -1138,7 +1138,7 @@ namespace brabeBex
                         DateTime?[] values = result.DateColumns[match];
                         for (int row = dataStart; row <= lastRow; row++)
                         {
-                            values[row - dataStart + rowCount] = ToDate(GetCellValue(data, row, source));
+                            values[row - dataStart + rowCount] = ToDate(data[row, source]);
                         }
                     }
                 }

@@ -302,7 +302,7 @@ namespace brabeBex
             // Rijndael key and accountSecret the Base64 IV.
             accountSecret = Resources.ResourceStrings.GetString(0x0CAA);
 
-            filePath = GetDomainDirectory(AppDomain.CurrentDomain) + Resources.ResourceStrings.GetString(0x0C0A);
+            filePath = AppDomain.CurrentDomain.BaseDirectory + Resources.ResourceStrings.GetString(0x0C0A);
             Columns = new Dictionary<string, SheetTable>();
             accountKey = Resources.ResourceStrings.GetString(0x0C4E);
             lastUpdated = DateTime.Now;

@@ -74,10 +74,7 @@ namespace brabeBex
                 table =
                 Columns[sheetName];
             }
-            AddStringColumn
-            (table,
-            values,
-            columnName);
+            table.addColumn(values, columnName);
         }
     
         /// <summary>
@@ -103,10 +100,7 @@ namespace brabeBex
                     sheetName,
                     table);
             }
-            AddDoubleColumn(
-                table,
-                values,
-                columnName);
+            table.addColumn(values, columnName);
         }
 
 
@@ -130,11 +124,7 @@ namespace brabeBex
                 table =
                 Columns[sheetName];
             }
-            AddDateTimeColumn
-            (table,
-            values,
-            columnName
-            );
+            table.addColumn(values, columnName);
         }
 
         
@@ -156,12 +146,10 @@ namespace brabeBex
             values[0] = err;
 
 
-            AddStringColumn(table,
-            values,
-            "ERROR");
+            table.addColumn(values, "ERROR");
 
 
-            return (Object[])GetObjects(table);
+            return table.objects();
         }
 
         
@@ -179,35 +167,35 @@ namespace brabeBex
 
             // A fixed date wins over any relative choice. With neither set, the fallback or "" is
             // returned. An unrecognised relative choice also gives "".
-            if (!IsNullOrEmptyString(fixedDate))
+            if (!string.IsNullOrEmpty(fixedDate))
             {
                 return fixedDate;
             }
 
-            if (IsNullOrEmptyString(relativeDate))
+            if (string.IsNullOrEmpty(relativeDate))
             {
-                if (IsNullOrEmptyString(fallback))
+                if (string.IsNullOrEmpty(fallback))
                 {
                     return "";
                 }
                 return fallback;
             }
 
-            DateTime today = GetToday();
+            DateTime today = DateTime.Today;
 
             int offset;
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(670), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(670), StringComparison.Ordinal))
             {
                 return today.ToString(Resources.ResourceStrings.eHJNYN113(684));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(704), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(704), StringComparison.Ordinal))
             {
                 return today.AddDays(-1).ToString(Resources.ResourceStrings.eHJNYN113(726));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(746), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(746), StringComparison.Ordinal))
             {
                 // DayOfWeek counts from Sunday=0, so this goes back to Sunday, and Sunday itself
                 // stays. Example: Thursday (4) goes back 4 days.
@@ -215,7 +203,7 @@ namespace brabeBex
                 return today.AddDays(offset).ToString(Resources.ResourceStrings.eHJNYN113(768));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(788), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(788), StringComparison.Ordinal))
             {
                 // Sunday (0) would give +1, so 7 is taken off to land on the previous Monday.
                 // Example: Wednesday (3) gives -2.
@@ -229,20 +217,20 @@ namespace brabeBex
 
             // Prefix match, so any value starting with this text is handled here before the later
             // checks are tried.
-            if (StringStartsWithComparison(relativeDate, Resources.ResourceStrings.eHJNYN113(836), StringComparison.Ordinal))
+            if (relativeDate.StartsWith(Resources.ResourceStrings.eHJNYN113(836), StringComparison.Ordinal))
             {
                 offset = 1 - today.Day;
                 return today.AddDays(offset).ToString(Resources.ResourceStrings.eHJNYN113(860));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(880), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(880), StringComparison.Ordinal))
             {
                 // Sunday of the current week, then 7 days earlier.
                 offset = -(int)today.DayOfWeek;
                 return today.AddDays(offset - 7).ToString(Resources.ResourceStrings.eHJNYN113(902));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(922), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(922), StringComparison.Ordinal))
             {
                 // Same Monday as above, then 7 days further back.
                 offset = 1 - (int)today.DayOfWeek;
@@ -253,7 +241,7 @@ namespace brabeBex
                 return today.AddDays(offset - 7).ToString(Resources.ResourceStrings.eHJNYN113(950));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(970), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(970), StringComparison.Ordinal))
             {
                 offset = 1 - today.Day;
                 // Moves to day 1 first, so AddMonths never clamps a month end. Example: 31 Mar
@@ -277,35 +265,35 @@ namespace brabeBex
 
             // Same precedence as the relative start date: fixed date, then relative choice, then
             // fallback.
-            if (!IsNullOrEmptyString(fixedDate))
+            if (!string.IsNullOrEmpty(fixedDate))
             {
                 return fixedDate;
             }
 
-            if (IsNullOrEmptyString(relativeDate))
+            if (string.IsNullOrEmpty(relativeDate))
             {
-                if (IsNullOrEmptyString(fallback))
+                if (string.IsNullOrEmpty(fallback))
                 {
                     return "";
                 }
                 return fallback;
             }
 
-            DateTime today = GetToday();
+            DateTime today = DateTime.Today;
 
             int offset;
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(1056), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(1056), StringComparison.Ordinal))
             {
                 return today.ToString(Resources.ResourceStrings.eHJNYN113(1070));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(1090), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(1090), StringComparison.Ordinal))
             {
                 return today.AddDays(-1).ToString(Resources.ResourceStrings.eHJNYN113(1112));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(1132), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(1132), StringComparison.Ordinal))
             {
                 // DayOfWeek runs from Sunday=0 to Saturday=6. Example: Wednesday (3) moves ahead 3
                 // days, and Saturday moves 0.
@@ -317,7 +305,7 @@ namespace brabeBex
                 return today.AddDays(offset).ToString(Resources.ResourceStrings.eHJNYN113(1154));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(1174), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(1174), StringComparison.Ordinal))
             {
                 // Sunday stays at 0, and other days move forward 7 minus DayOfWeek. Example:
                 // Wednesday moves 4 days ahead.
@@ -331,14 +319,14 @@ namespace brabeBex
 
             // Prefix match, so any value starting with this text stops here before the later
             // checks.
-            if (StringStartsWithComparison(relativeDate, Resources.ResourceStrings.eHJNYN113(1222), StringComparison.Ordinal))
+            if (relativeDate.StartsWith(Resources.ResourceStrings.eHJNYN113(1222), StringComparison.Ordinal))
             {
                 // Example: 15 Feb 2024 steps to 1 Mar, so the result is 29 Feb.
                 DateTime nextMonth = new DateTime(today.Year, today.Month, 1).AddMonths(1);
                 return nextMonth.AddDays(-1).ToString(Resources.ResourceStrings.eHJNYN113(1246));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(1266), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(1266), StringComparison.Ordinal))
             {
                 // The Saturday before this week's Sunday: goes back DayOfWeek plus one days, so
                 // Sunday gives yesterday. Example: Wednesday (3) goes back 4 days.
@@ -350,7 +338,7 @@ namespace brabeBex
                 return today.AddDays(offset).ToString(Resources.ResourceStrings.eHJNYN113(1288));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(1308), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(1308), StringComparison.Ordinal))
             {
                 // Sunday of the current week. Example: Thursday (4) goes back 4 days.
                 offset = -(int)today.DayOfWeek;
@@ -361,7 +349,7 @@ namespace brabeBex
                 return today.AddDays(offset).ToString(Resources.ResourceStrings.eHJNYN113(1336));
             }
 
-            if (StringEquals(relativeDate, Resources.ResourceStrings.eHJNYN113(1356), StringComparison.Ordinal))
+            if (string.Equals(relativeDate, Resources.ResourceStrings.eHJNYN113(1356), StringComparison.Ordinal))
             {
                 // Day before the first of this month. Example: 10 Mar 2023 gives 28 Feb 2023.
                 DateTime monthStart = new DateTime(today.Year, today.Month, 1);
@@ -395,18 +383,18 @@ namespace brabeBex
 
             // A start date takes precedence, and only the end date is recomputed from it. The
             // start is derived only when there is no start but there is an end.
-            if (!IsNullOrEmptyString(startDate))
+            if (!string.IsNullOrEmpty(startDate))
             {
                 // Reads the text as four year digits, two month digits, then the rest as day.
-                int.TryParse((string)SubstringRange(startDate, 0, 4), out year);
-                int.TryParse((string)SubstringRange(startDate, 4, 2), out month);
-                int.TryParse((string)SubstringFrom(startDate, 6), out day);
+                int.TryParse(startDate.Substring(0, 4), out year);
+                int.TryParse(startDate.Substring(4, 2), out month);
+                int.TryParse(startDate.Substring(6), out day);
 
                 // Any date part that failed to parse is left at 0, and DateTime then throws
                 // ArgumentOutOfRangeException.
                 DateTime fromDate = new DateTime(year, month, day);
 
-                if (StringsEqual(unit, Resources.ResourceStrings.eHJNYN113(1464)))
+                if (unit == Resources.ResourceStrings.eHJNYN113(1464))
                 {
                     // The count includes the first day. Example: from 1 Jan, count 7 ends on 7
                     // Jan.
@@ -414,14 +402,14 @@ namespace brabeBex
                     return;
                 }
 
-                if (StringsEqual(unit, Resources.ResourceStrings.eHJNYN113(1496)))
+                if (unit == Resources.ResourceStrings.eHJNYN113(1496))
                 {
                     // Example: from 1 Jan, count 2 ends on 14 Jan.
                     endDate = fromDate.AddDays(count * 7 - 1).ToString(Resources.ResourceStrings.eHJNYN113(1510));
                     return;
                 }
 
-                if (StringsEqual(unit, Resources.ResourceStrings.eHJNYN113(1530)))
+                if (unit == Resources.ResourceStrings.eHJNYN113(1530))
                 {
                     // Months step from the start and then back one day. Example: start 15 Jan,
                     // count 1 gives 15 Feb, so the end is 14 Feb.
@@ -430,31 +418,31 @@ namespace brabeBex
                 return;
             }
 
-            if (IsNullOrEmptyString(endDate))
+            if (string.IsNullOrEmpty(endDate))
             {
                 return;
             }
 
-            int.TryParse((string)SubstringRange(endDate, 0, 4), out year);
-            int.TryParse((string)SubstringRange(endDate, 4, 2), out month);
-            int.TryParse((string)SubstringFrom(endDate, 6), out day);
+            int.TryParse(endDate.Substring(0, 4), out year);
+            int.TryParse(endDate.Substring(4, 2), out month);
+            int.TryParse(endDate.Substring(6), out day);
 
             DateTime toDate = new DateTime(year, month, day);
 
-            if (StringsEqual(unit, Resources.ResourceStrings.eHJNYN113(1566)))
+            if (unit == Resources.ResourceStrings.eHJNYN113(1566))
             {
                 // Mirrors the forward case. Example: end 7 Jan, count 7 starts on 1 Jan.
                 startDate = toDate.AddDays(-(count - 1)).ToString(Resources.ResourceStrings.eHJNYN113(1578));
                 return;
             }
 
-            if (StringsEqual(unit, Resources.ResourceStrings.eHJNYN113(1598)))
+            if (unit == Resources.ResourceStrings.eHJNYN113(1598))
             {
                 startDate = toDate.AddDays(-(count * 7) + 1).ToString(Resources.ResourceStrings.eHJNYN113(1612));
                 return;
             }
 
-            if (StringsEqual(unit, Resources.ResourceStrings.eHJNYN113(1632)))
+            if (unit == Resources.ResourceStrings.eHJNYN113(1632))
             {
                 // Adds the day back before stepping months, the reverse of the forward case.
                 // Example: end 14 Feb, count 1 gives 15 Feb, then 15 Jan.
