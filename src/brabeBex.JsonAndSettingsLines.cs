@@ -170,8 +170,8 @@ namespace brabeBex
                 {
                     // The loop never breaks, so when several lines match, the last one wins. If
                     // the separator is absent, IndexOf gives -1 and the whole line is passed to
-                    // EncryptValue.
-                    result = EncryptValue(tmp.Substring(tmp.IndexOf(global::Resources.ResourceStrings.eHJNYN113(2886)) + 1));
+                    // DecryptValue.
+                    result = DecryptValue(tmp.Substring(tmp.IndexOf(global::Resources.ResourceStrings.eHJNYN113(2886)) + 1));
                 }
             }
             return result;

@@ -22,7 +22,7 @@ namespace brabeBex
             }
 
             AccessToken = GetLineValue(sSettingKey);
-            EndDate = GetLineValue(sSettingKey + ResourceStrings.eHJNYN113(3534));
+            TokenExpiry = GetLineValue(sSettingKey + ResourceStrings.eHJNYN113(3534));
             CustomerId = GetLineValue(sSettingKey + ResourceStrings.eHJNYN113(3554));
             ReportFilter = GetLineValue(sSettingKey + ResourceStrings.eHJNYN113(3584));
             if (ReportFilter.Contains(ResourceStrings.eHJNYN113(3610)))
@@ -135,10 +135,10 @@ namespace brabeBex
                         // Renewal is checked only when the stored expiry is longer than 10
                         // characters. Shorter or empty values skip renewal and keep the current
                         // token.
-                        if (EndDate.Length > 10)
+                        if (TokenExpiry.Length > 10)
                         {
-                            DateTime dExpiry = DateTime.ParseExact(EndDate, ResourceStrings.eHJNYN113(4096), CultureInfo.CurrentCulture);
-                            if (!string.IsNullOrEmpty(EndDate) && DateTime.Now > dExpiry)
+                            DateTime dExpiry = DateTime.ParseExact(TokenExpiry, ResourceStrings.eHJNYN113(4096), CultureInfo.CurrentCulture);
+                            if (!string.IsNullOrEmpty(TokenExpiry) && DateTime.Now > dExpiry)
                             {
                                 string sTokenResponse = AdWordsHttpClient.SubmitLegacyRequest(CustomerId);
                                 string sNewToken = AdWordsHttpClient.FindJsonValue(ResourceStrings.eHJNYN113(4138), sTokenResponse);

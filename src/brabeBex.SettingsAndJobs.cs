@@ -20,7 +20,7 @@ namespace brabeBex
         {
             bool found = false;
             // The file holds the Base64 ciphertext, never the plain value.
-            string storedValue = DecryptValue(value);
+            string storedValue = EncryptValue(value);
 
             if (!File.Exists(filePath))
             {
@@ -157,7 +157,7 @@ namespace brabeBex
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string EncryptValue(string text)
+        private string DecryptValue(string text)
         {
             if (string.IsNullOrEmpty(text))
             {
@@ -173,10 +173,9 @@ namespace brabeBex
                 rijndael.BlockSize = 256;
                 rijndael.Mode = CipherMode.CBC;
                 rijndael.Padding = PaddingMode.PKCS7;
-                rijndael.Key = Convert.FromBase64String(accountKey);
-                rijndael.IV = Convert.FromBase64String(accountSecret);
-                // This method decrypts despite its name. It takes Base64 ciphertext and returns
-                // the UTF-8 plaintext.
+                rijndael.Key = Convert.FromBase64String(cipherKey);
+                rijndael.IV = Convert.FromBase64String(cipherIV);
+                // Takes Base64 ciphertext and returns the UTF-8 plaintext.
                 ICryptoTransform transform = rijndael.CreateDecryptor();
 
                 byte[] result = null;
@@ -204,7 +203,7 @@ namespace brabeBex
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string DecryptValue(string text)
+        private string EncryptValue(string text)
         {
             if (string.IsNullOrEmpty(text))
             {
@@ -217,10 +216,9 @@ namespace brabeBex
             rijndael.KeySize = 256;
             rijndael.BlockSize = 256;
             rijndael.Padding = PaddingMode.PKCS7;
-            rijndael.Key = Convert.FromBase64String(accountKey);
-            rijndael.IV = Convert.FromBase64String(accountSecret);
-            // This method encrypts despite its name. It runs the encryptor and returns the
-            // ciphertext as Base64, so the result fits on one text line.
+            rijndael.Key = Convert.FromBase64String(cipherKey);
+            rijndael.IV = Convert.FromBase64String(cipherIV);
+            // Returns the ciphertext as Base64, so the result fits on one text line.
             ICryptoTransform transform = rijndael.CreateEncryptor(rijndael.Key, rijndael.IV);
 
             byte[] result = null;
@@ -240,33 +238,33 @@ namespace brabeBex
         internal string AccessToken
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return accountId; }
+            get { return accessToken; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { accountId = value; }
+            set { accessToken = value; }
         }
 
         internal string CustomerId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return customerId2; }
+            get { return customerId; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { customerId2 = value; }
+            set { customerId = value; }
         }
 
-        internal string EndDate
+        internal string TokenExpiry
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return dateRange; }
+            get { return tokenExpiry; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { dateRange = value; }
+            set { tokenExpiry = value; }
         }
 
         internal string ReportFilter
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return reportName; }
+            get { return reportFilter; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { reportName = value; }
+            set { reportFilter = value; }
         }
 
         internal string ClientSecret
@@ -279,12 +277,10 @@ namespace brabeBex
 
         internal string RefreshToken
         {
-            // RefreshToken reads and writes customerId, while CustomerId uses customerId2, so the
-            // two hold separate values.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return customerId; }
+            get { return refreshToken; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { customerId = value; }
+            set { refreshToken = value; }
         }
 
         internal string DeveloperToken
@@ -298,13 +294,13 @@ namespace brabeBex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public brabeBex()
         {
-            // Both values must be set before any encrypt or decrypt call. accountKey is the Base64
-            // Rijndael key and accountSecret the Base64 IV.
-            accountSecret = Resources.ResourceStrings.GetString(0x0CAA);
+            // Both values must be set before any encrypt or decrypt call. cipherKey is the Base64
+            // Rijndael key and cipherIV the Base64 IV.
+            cipherIV = Resources.ResourceStrings.GetString(0x0CAA);
 
             filePath = AppDomain.CurrentDomain.BaseDirectory + Resources.ResourceStrings.GetString(0x0C0A);
             Columns = new Dictionary<string, SheetTable>();
-            accountKey = Resources.ResourceStrings.GetString(0x0C4E);
+            cipherKey = Resources.ResourceStrings.GetString(0x0C4E);
             lastUpdated = DateTime.Now;
             context = new SessionState();
         }

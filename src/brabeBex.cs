@@ -456,15 +456,15 @@ namespace brabeBex
 
 		string filePath;
 
-        string accountKey;
-        string accountSecret;
+        string cipherKey;
+        string cipherIV;
 
-        string accountId;
-        string customerId2;
-        string dateRange;
-        string reportName;
-        string clientSecret;
+        string accessToken;
         string customerId;
+        string tokenExpiry;
+        string reportFilter;
+        string clientSecret;
+        string refreshToken;
         string developerToken;
         
         public static string ribbonXmlLarge;
