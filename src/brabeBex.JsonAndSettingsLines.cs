@@ -3,13 +3,11 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace brabeBex
 {
     public partial class brabeBex
     {
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         StringBuilder AppendKeyedVariable(StringBuilder resultbuilder, string key)
         {
             string run = string.Empty;
@@ -38,7 +36,6 @@ namespace brabeBex
             return resultbuilder;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         StringBuilder AppendOptionalVariable(StringBuilder resultbuilder, string key)
         {
             string run = string.Empty;
@@ -62,7 +59,6 @@ namespace brabeBex
             return resultbuilder;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         StringBuilder AppendTwoVariables(StringBuilder resultbuilder, string str_namearray, string str_valuearray)
         {
             string run = null;
@@ -92,7 +88,6 @@ namespace brabeBex
             return resultbuilder;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         StringBuilder AppendVariableList(StringBuilder resultbuilder, string key)
         {
             List<string> runlist;
@@ -126,7 +121,6 @@ namespace brabeBex
             return resultbuilder;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         StringBuilder AppendSection(StringBuilder resultbuilder, string arrayname, StringBuilder arrayrsp)
         {
             // An empty section is skipped, so no "array":[] entry is ever written.
@@ -139,14 +133,12 @@ namespace brabeBex
             return resultbuilder;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         StringBuilder AppendBuilder(StringBuilder resultbuilder, StringBuilder arrayrsp)
         {
             resultbuilder.Append(global::Resources.ResourceStrings.eHJNYN113(2856)).Append(arrayrsp).Append(global::Resources.ResourceStrings.eHJNYN113(2862));
             return resultbuilder;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         internal string GetLineValue(string name)
         {
             string result = string.Empty;
@@ -177,7 +169,6 @@ namespace brabeBex
             return result;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         internal string ExtractFirstValue()
         {
             string[] tmparray;
@@ -194,7 +185,6 @@ namespace brabeBex
             return "";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         internal List<string> LoadFilteredLines()
         {
             List<string> names = new List<string>();

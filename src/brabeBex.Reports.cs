@@ -10,7 +10,6 @@ namespace brabeBex
 {
     public partial class brabeBex
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public object RunFunctionReports(string parameters)
         {
             string sSettingKey = GetVariableText(ResourceStrings.eHJNYN113(3510));

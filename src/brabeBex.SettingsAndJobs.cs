@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml.XPath;
 using System.Net.NetworkInformation;
 using System.Resources;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Linq;
 using Resources;
@@ -15,7 +14,6 @@ namespace brabeBex
 {
     public partial class brabeBex
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void SetSettingValue(string key, string value)
         {
             bool found = false;
@@ -78,7 +76,6 @@ namespace brabeBex
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void RewriteSettings(string key)
         {
             // Keys that begin with this marker are ignored and the file is left untouched.
@@ -123,7 +120,6 @@ namespace brabeBex
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void RemoveSettingLines(string key)
         {
             bool found = false;
@@ -156,7 +152,6 @@ namespace brabeBex
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string DecryptValue(string text)
         {
             if (string.IsNullOrEmpty(text))
@@ -202,7 +197,6 @@ namespace brabeBex
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string EncryptValue(string text)
         {
             if (string.IsNullOrEmpty(text))
@@ -237,61 +231,46 @@ namespace brabeBex
 
         internal string AccessToken
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return accessToken; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { accessToken = value; }
         }
 
         internal string CustomerId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return customerId; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { customerId = value; }
         }
 
         internal string TokenExpiry
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return tokenExpiry; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { tokenExpiry = value; }
         }
 
         internal string ReportFilter
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return reportFilter; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { reportFilter = value; }
         }
 
         internal string ClientSecret
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return clientSecret; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { clientSecret = value; }
         }
 
         internal string RefreshToken
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return refreshToken; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { refreshToken = value; }
         }
 
         internal string DeveloperToken
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return developerToken; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { developerToken = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public brabeBex()
         {
             // Both values must be set before any encrypt or decrypt call. cipherKey is the Base64
@@ -305,7 +284,6 @@ namespace brabeBex
             context = new SessionState();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object RunWizardAccounts(List<string> arguments)
         {
             try
@@ -330,7 +308,6 @@ namespace brabeBex
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object RunWizardReports(List<string> arguments)
         {
             try
@@ -356,7 +333,6 @@ namespace brabeBex
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object RunFunctionAccounts(string function)
         {
             function = GetVariableText(Resources.ResourceStrings.GetString(0x0D6C));

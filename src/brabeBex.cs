@@ -22,13 +22,10 @@ namespace brabeBex
         /// </summary>
         public Dictionary<string, object> _variables
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return variables; }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set { variables = value; }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetProMode(
             System.Boolean enabled)
         {
@@ -57,7 +54,6 @@ namespace brabeBex
         /// Gets or creates the table for the sheet. Repeated calls with one sheet name add columns
         /// to the same table. A null sheet name makes the dictionary lookup throw.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void AddSheetTextColumn(
             System.String sheetName,
             System.String columnName,
@@ -80,7 +76,6 @@ namespace brabeBex
         /// <summary>
         /// Same get-or-create rule as the text column variant.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void AddSheetNumericColumn(
         System.String sheetName,
         System.String columnName,
@@ -107,7 +102,6 @@ namespace brabeBex
         /// <summary>
         /// Same get-or-create rule as the text column variant.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void AddSheetDateColumn(
         System.String sheetName,
         System.String columnName,
@@ -133,7 +127,6 @@ namespace brabeBex
         /// Builds a one-row table with a single column holding the message, so errors come back in
         /// the same shape as report data.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         Object[] CreateErrorValues(
         System.String err)
         {
@@ -156,7 +149,6 @@ namespace brabeBex
 
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         String FormatRelativeDate()
         {
             String fixedDate = GetVariableText(Resources.ResourceStrings.eHJNYN113(616));
@@ -254,7 +246,6 @@ namespace brabeBex
 
         
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         String FormatPeriodDate()
         {
             String fixedDate = GetVariableText(Resources.ResourceStrings.eHJNYN113(1014));
@@ -360,7 +351,6 @@ namespace brabeBex
         }
         
 		
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void ShiftDateRange(ref
         System.String startDate,
         ref
