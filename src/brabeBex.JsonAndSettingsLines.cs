@@ -10,7 +10,7 @@ namespace brabeBex
     {
         StringBuilder AppendKeyedVariable(StringBuilder resultbuilder, string key)
         {
-            string run = string.Empty;
+            string value = string.Empty;
             if (!_variables.ContainsKey(key))
                 return resultbuilder;
             // Types are matched exactly, so any other stored type appends nothing and the builder
@@ -28,17 +28,17 @@ namespace brabeBex
             {
                 // Only the first list item is used. An empty list throws
                 // ArgumentOutOfRangeException.
-                run = ((List<string>)_variables[key])[0];
+                value = ((List<string>)_variables[key])[0];
                 if (resultbuilder.Length > 0)
                     resultbuilder.Append(",");
-                resultbuilder.Append("{\"name\":\"").Append(key).Append("\",").Append("\"value\":").Append("\"").Append(run).Append("\"}");
+                resultbuilder.Append("{\"name\":\"").Append(key).Append("\",").Append("\"value\":").Append("\"").Append(value).Append("\"}");
             }
             return resultbuilder;
         }
 
         StringBuilder AppendOptionalVariable(StringBuilder resultbuilder, string key)
         {
-            string run = string.Empty;
+            string value = string.Empty;
             if (!_variables.ContainsKey(key))
                 return resultbuilder;
             if (_variables[key].GetType() == typeof(string))
@@ -51,66 +51,66 @@ namespace brabeBex
             }
             else if (_variables[key].GetType() == typeof(List<string>))
             {
-                run = ((List<string>)_variables[key])[0];
+                value = ((List<string>)_variables[key])[0];
                 if (resultbuilder.Length > 0)
                     resultbuilder.Append(",");
-                resultbuilder.Append("{").Append("\"").Append(key).Append("\":\"").Append(run).Append("\"").Append("}");
+                resultbuilder.Append("{").Append("\"").Append(key).Append("\":\"").Append(value).Append("\"").Append("}");
             }
             return resultbuilder;
         }
 
-        StringBuilder AppendTwoVariables(StringBuilder resultbuilder, string str_namearray, string str_valuearray)
+        StringBuilder AppendTwoVariables(StringBuilder resultbuilder, string nameKey, string valueKey)
         {
-            string run = null;
-            string tmp = null;
-            if (_variables.ContainsKey(str_namearray))
+            string name = null;
+            string value = null;
+            if (_variables.ContainsKey(nameKey))
             {
-                if (_variables[str_namearray].GetType() == typeof(string))
-                    run = (string)_variables[str_namearray];
-                else if (_variables[str_namearray].GetType() == typeof(List<string>))
-                    run = ((List<string>)_variables[str_namearray])[0];
+                if (_variables[nameKey].GetType() == typeof(string))
+                    name = (string)_variables[nameKey];
+                else if (_variables[nameKey].GetType() == typeof(List<string>))
+                    name = ((List<string>)_variables[nameKey])[0];
             }
-            if (_variables.ContainsKey(str_valuearray))
+            if (_variables.ContainsKey(valueKey))
             {
-                if (_variables[str_valuearray].GetType() == typeof(string))
-                    tmp = (string)_variables[str_valuearray];
-                else if (_variables[str_valuearray].GetType() == typeof(List<string>))
-                    tmp = ((List<string>)_variables[str_valuearray])[0];
+                if (_variables[valueKey].GetType() == typeof(string))
+                    value = (string)_variables[valueKey];
+                else if (_variables[valueKey].GetType() == typeof(List<string>))
+                    value = ((List<string>)_variables[valueKey])[0];
             }
             // Both halves must be non-empty, or nothing is appended. With "budget" and "10" this
             // writes {"budget":"10"}.
-            if (!string.IsNullOrEmpty(run) && !string.IsNullOrEmpty(tmp))
+            if (!string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(value))
             {
                 if (resultbuilder.Length > 0)
                     resultbuilder.Append(",");
-                resultbuilder.Append("{\"").Append(run).Append("\":\"").Append(tmp).Append("\"}");
+                resultbuilder.Append("{\"").Append(name).Append("\":\"").Append(value).Append("\"}");
             }
             return resultbuilder;
         }
 
         StringBuilder AppendVariableList(StringBuilder resultbuilder, string key)
         {
-            List<string> runlist;
-            StringBuilder tmpbuilder;
+            List<string> values;
+            StringBuilder valuesBuilder;
             if (!_variables.ContainsKey(key))
                 return resultbuilder;
             if (_variables[key].GetType() == typeof(List<string>))
             {
-                runlist = (List<string>)_variables[key];
-                tmpbuilder = new StringBuilder();
-                foreach (string value in runlist)
+                values = (List<string>)_variables[key];
+                valuesBuilder = new StringBuilder();
+                foreach (string value in values)
                 {
                     // Null and empty items are dropped. If every item is empty, the fragment is
                     // still written, with "value":[].
                     if (string.IsNullOrEmpty(value))
                         continue;
-                    if (tmpbuilder.Length > 0)
-                        tmpbuilder.Append(',');
-                    tmpbuilder.Append("\"").Append(value).Append("\"");
+                    if (valuesBuilder.Length > 0)
+                        valuesBuilder.Append(',');
+                    valuesBuilder.Append("\"").Append(value).Append("\"");
                 }
                 if (resultbuilder.Length > 0)
                     resultbuilder.Append(",");
-                resultbuilder.Append("{\"name\":\"").Append(key).Append("\",").Append("\"value\":[").Append(tmpbuilder).Append("]}");
+                resultbuilder.Append("{\"name\":\"").Append(key).Append("\",").Append("\"value\":[").Append(valuesBuilder).Append("]}");
             }
             else if (_variables[key].GetType() == typeof(string))
             {
@@ -142,28 +142,28 @@ namespace brabeBex
         internal string GetLineValue(string name)
         {
             string result = string.Empty;
-            string[] tmparray;
-            string tmp;
+            string[] lines;
+            string line;
             int offset;
             // A missing file yields an empty string, not an exception.
             if (!File.Exists(filePath))
                 return result;
-            tmparray = File.ReadAllLines(filePath);
-            for (int tmpint = 0; tmpint < tmparray.Length; tmpint++)
+            lines = File.ReadAllLines(filePath);
+            for (int i = 0; i < lines.Length; i++)
             {
-                tmp = tmparray[tmpint];
+                line = lines[i];
                 offset = 0;
-                if (tmp.StartsWith(global::Resources.ResourceStrings.eHJNYN113(2868)))
+                if (line.StartsWith(global::Resources.ResourceStrings.eHJNYN113(2868)))
                     offset = 1;
                 // When the line carries the leading marker, the name check is skipped for this one
                 // name, so any marked line matches it.
                 if ((offset == 1 && name == global::Resources.ResourceStrings.eHJNYN113(2874))
-                    || tmp.Substring(offset).StartsWith(name + global::Resources.ResourceStrings.eHJNYN113(2880)))
+                    || line.Substring(offset).StartsWith(name + global::Resources.ResourceStrings.eHJNYN113(2880)))
                 {
                     // The loop never breaks, so when several lines match, the last one wins. If
                     // the separator is absent, IndexOf gives -1 and the whole line is passed to
                     // DecryptValue.
-                    result = DecryptValue(tmp.Substring(tmp.IndexOf(global::Resources.ResourceStrings.eHJNYN113(2886)) + 1));
+                    result = DecryptValue(line.Substring(line.IndexOf(global::Resources.ResourceStrings.eHJNYN113(2886)) + 1));
                 }
             }
             return result;
@@ -171,16 +171,16 @@ namespace brabeBex
 
         internal string ExtractFirstValue()
         {
-            string[] tmparray;
-            string tmp;
+            string[] lines;
+            string line;
             if (!File.Exists(filePath))
                 return "";
-            tmparray = File.ReadAllLines(filePath);
-            for (int tmpint = 0; tmpint < tmparray.Length; tmpint++)
+            lines = File.ReadAllLines(filePath);
+            for (int i = 0; i < lines.Length; i++)
             {
-                tmp = tmparray[tmpint];
-                if (tmp.StartsWith(global::Resources.ResourceStrings.eHJNYN113(2892)))
-                    return tmp.Substring(1, tmp.IndexOf(global::Resources.ResourceStrings.eHJNYN113(2898)) - 1);
+                line = lines[i];
+                if (line.StartsWith(global::Resources.ResourceStrings.eHJNYN113(2892)))
+                    return line.Substring(1, line.IndexOf(global::Resources.ResourceStrings.eHJNYN113(2898)) - 1);
             }
             return "";
         }
@@ -188,7 +188,7 @@ namespace brabeBex
         internal List<string> LoadFilteredLines()
         {
             List<string> names = new List<string>();
-            string tmpname;
+            string name;
             // A missing file yields an empty list.
             if (System.IO.File.Exists(filePath))
             {
@@ -198,8 +198,8 @@ namespace brabeBex
                     {
                         // Takes everything before the first =" on the line, so leading whitespace
                         // is kept.
-                        tmpname = line.Substring(0, line.IndexOf("=\""));
-                        names.Add(tmpname);
+                        name = line.Substring(0, line.IndexOf("=\""));
+                        names.Add(name);
                     }
                 }
             }
