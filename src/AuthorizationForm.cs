@@ -57,7 +57,7 @@ namespace brabeBex {
         /// Only one page is ever attached, so the form shows either the controls or the browser.
         /// The pages removed are still held in fields and can be added again.
         /// </summary>
-        private void tab(TabControl tc, TabPage tp) {
+        private void ShowPage(TabControl tc, TabPage tp) {
             // Removing from the end keeps the remaining indices valid.
             for (int i = tc.TabPages.Count - 1; i >= 0; i--) {
                 tc.TabPages.RemoveAt(i);
@@ -169,7 +169,7 @@ namespace brabeBex {
         }
         
         private void StartAuthorization() {
-            tab(tabControl, browserPage);
+            ShowPage(tabControl, browserPage);
             // The browser page is shown first, then the sign-in address is built. Two of its
             // values are URL-encoded.
             StringBuilder url = new StringBuilder();
@@ -227,7 +227,7 @@ namespace brabeBex {
             DateTime expiry = now.AddSeconds(expiresIn);
             // Without an access token nothing is stored and the main page comes back.
             if (string.IsNullOrEmpty(accessToken)) {
-                tab(tabControl, userInterfacePage);
+                ShowPage(tabControl, userInterfacePage);
                 return;
             }
             string account = accountNumberTextBox.Text.Trim();
@@ -241,7 +241,7 @@ namespace brabeBex {
             if (profileListBox.Items.Count == 1) {
                 owner.RewriteSettings(profileListBox.Items[0].ToString());
             }
-            tab(tabControl, userInterfacePage);
+            ShowPage(tabControl, userInterfacePage);
         }
         
         /// <summary>

@@ -7,7 +7,7 @@ namespace brabeBex
 	{
 		private System.ComponentModel.Container components = null;
 		private string BrowserURL = "";
-		private WebBrowser BrowserThingie;
+		private WebBrowser browser;
 		internal BrowserForm(string inTag,string inMessage)
 		{
 			InitializeComponent();
@@ -42,18 +42,18 @@ namespace brabeBex
 		}
 		private void InitializeComponent()
 		{
-			BrowserThingie = new System.Windows.Forms.WebBrowser();
+			browser = new System.Windows.Forms.WebBrowser();
 			this.SuspendLayout();
-			BrowserThingie.Dock = System.Windows.Forms.DockStyle.Fill;
-			BrowserThingie.Location = new System.Drawing.Point(0,0);
-			BrowserThingie.Margin = new System.Windows.Forms.Padding(0);
-			BrowserThingie.MinimumSize = new System.Drawing.Size(20,20);
-			BrowserThingie.Name = "Browser"; 
-			BrowserThingie.Size = new System.Drawing.Size(772, 550);
-			BrowserThingie.TabIndex = 2;
+			browser.Dock = System.Windows.Forms.DockStyle.Fill;
+			browser.Location = new System.Drawing.Point(0,0);
+			browser.Margin = new System.Windows.Forms.Padding(0);
+			browser.MinimumSize = new System.Drawing.Size(20,20);
+			browser.Name = "Browser"; 
+			browser.Size = new System.Drawing.Size(772, 550);
+			browser.TabIndex = 2;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.ClientSize = new System.Drawing.Size(772, 550);
-			this.Controls.Add(BrowserThingie);
+			this.Controls.Add(browser);
 			this.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.ForeColor = System.Drawing.Color.DimGray;
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -67,7 +67,7 @@ namespace brabeBex
 		private void BrowserForm_Load(object sender, EventArgs e)
 		{
 			this.Text = "";
-			BrowserThingie.Navigate(BrowserURL);
+			browser.Navigate(BrowserURL);
 			this.Text = "";
 		}
 	}

@@ -292,11 +292,9 @@ namespace brabeBex
                 form.SetProMode(proMode);
                 // The function is returned only on OK. Cancel gives null, and an exception gives
                 // null after a message box.
-                DialogResult dialogResult = form.ShowDialog();
-                if (dialogResult == DialogResult.OK)
+                if (form.ShowDialog() == DialogResult.OK)
                 {
-                    object result = form.GetFunction();
-                    return result;
+                    return form.GetFunction();
                 }
                 return null;
             }
@@ -315,11 +313,9 @@ namespace brabeBex
                 ReportsWizard wizard = new ReportsWizard(this, arguments);
                 wizard.SetProMode(proMode);
                 // Same contract as the accounts wizard: null on cancel or error.
-                DialogResult dialogResult = wizard.ShowDialog();
-                if (dialogResult == DialogResult.OK)
+                if (wizard.ShowDialog() == DialogResult.OK)
                 {
-                    object result = wizard.GetFunction();
-                    return result;
+                    return wizard.GetFunction();
                 }
                 return null;
 
