@@ -30,7 +30,7 @@ namespace brabeBex
             postData.Add("developerToken", brabeBex.ExternalNameB);
             postData.Add("clientCustomerId", brabeBex.ColumnPrefix);
             postData.Add("PARAM_NAME", (string)customerId);
-            json = ReadResponseText("POST", brabeBex.ApiVersion, headers, postData);
+            json = ReadResponseText("POST", brabeBex.TokenAddress, headers, postData);
 
             // A reply with one of these prefixes, such as the "Error: " text of a failed request,
             // is returned unparsed. Anything else goes through FindJsonValue, which returns null
@@ -52,7 +52,7 @@ namespace brabeBex
             postData.Add("developerToken", brabeBex.ExternalNameB);
             postData.Add("clientCustomerId", brabeBex.ColumnPrefix);
             postData.Add("PARAM_NAME", (string)customerId);
-            json = ReadResponseText("POST", brabeBex.ApiVersion, headers, postData);
+            json = ReadResponseText("POST", brabeBex.TokenAddress, headers, postData);
             return json;
         }
 

@@ -173,11 +173,11 @@ namespace brabeBex {
             // The browser page is shown first, then the sign-in address is built. Two of its
             // values are URL-encoded.
             StringBuilder url = new StringBuilder();
-            url.Append(brabeBex.ColumnSuffix);
+            url.Append(brabeBex.SignInAddress);
             url.Append(ResourceStrings.eHJNYN113(109174));
             url.Append(brabeBex.ExternalNameB);
             url.Append(ResourceStrings.eHJNYN113(109238));
-            url.Append(AdWordsHttpClient.UrlEncode(brabeBex.ExternalNameA));
+            url.Append(AdWordsHttpClient.UrlEncode(brabeBex.RedirectAddress));
             url.Append(ResourceStrings.eHJNYN113(109270));
             url.Append(AdWordsHttpClient.UrlEncode(brabeBex.DefaultFormat));
             url.Append(ResourceStrings.eHJNYN113(109288));
@@ -186,8 +186,8 @@ namespace brabeBex {
         
         private void Browser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e) {
             // DocumentCompleted fires for every page the browser loads, so only the page whose
-            // address starts with ExternalNameA is handled here.
-            if (!browser.Url.ToString().StartsWith(brabeBex.ExternalNameA)) {
+            // address starts with RedirectAddress is handled here.
+            if (!browser.Url.ToString().StartsWith(brabeBex.RedirectAddress)) {
                 return;
             }
             string code = AdWordsHttpClient.ExtractMatch(ResourceStrings.eHJNYN113(109376), browser.Url.Query);
@@ -204,9 +204,9 @@ namespace brabeBex {
             parameters.Add(ResourceStrings.eHJNYN113(109420), code);
             parameters.Add(ResourceStrings.eHJNYN113(109432), brabeBex.ExternalNameB);
             parameters.Add(ResourceStrings.eHJNYN113(109454), brabeBex.ColumnPrefix);
-            parameters.Add(ResourceStrings.eHJNYN113(109484), brabeBex.ExternalNameA);
+            parameters.Add(ResourceStrings.eHJNYN113(109484), brabeBex.RedirectAddress);
             parameters.Add(ResourceStrings.eHJNYN113(109512), ResourceStrings.eHJNYN113(109536));
-            string response = AdWordsHttpClient.ReadResponseText(ResourceStrings.eHJNYN113(109576), brabeBex.ApiVersion, headers, parameters);
+            string response = AdWordsHttpClient.ReadResponseText(ResourceStrings.eHJNYN113(109576), brabeBex.TokenAddress, headers, parameters);
             // A response with this prefix is treated as an error text and shown as it is.
             if (response.StartsWith(ResourceStrings.eHJNYN113(109588))) {
                 messageLabel.Text = response;

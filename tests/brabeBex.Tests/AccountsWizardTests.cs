@@ -43,17 +43,17 @@ namespace brabeBex.Tests
             File.WriteAllLines(data, new[] { "profile,account", "Acme,222", "Beta,333", "Acme,111" });
             int port = Loopback.FreePort();
             HttpListener service = AccountsService.Program.Start(port, data);
-            string address = brabeBex.ExternalNameI;
+            string address = brabeBex.AccountsAddress;
             try
             {
-                brabeBex.ExternalNameI = "http://127.0.0.1:" + port + "/accounts/";
+                brabeBex.AccountsAddress = "http://127.0.0.1:" + port + "/accounts/";
                 brabeBex plugin = new brabeBex();
                 Assert.Equal(new[] { "222", "111" }, plugin.FetchAccounts("Acme"));
                 Assert.Empty(plugin.FetchAccounts("Nobody"));
             }
             finally
             {
-                brabeBex.ExternalNameI = address;
+                brabeBex.AccountsAddress = address;
                 service.Close();
                 File.Delete(data);
             }
