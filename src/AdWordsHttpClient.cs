@@ -534,12 +534,12 @@ namespace brabeBex
                     const string quotestring = "\"";
                     const string quotequote = quotestring + quotestring;
                     char[] delimiter = new char[] { ',' };
-                    int delim0 = delimiter.Length;
+                    int delimiterLength = delimiter.Length;
                     int overflow = 0;
 
                     using (StreamReader sr = new StreamReader(resp.GetResponseStream()))
                     {
-                        int widest = 0;
+                        int linesRead = 0;
                         int pattern = 0;
                         var result = sr.ReadLine();
                         // An empty or missing first line returns an empty list with no columns,
@@ -553,23 +553,22 @@ namespace brabeBex
                         int arrLen = arSLine.Length;
                         int fromIndex = 0;
                         int row = 0;
-                        // Despite the name, inQuotes is true while outside a quoted section. Each
-                        // quote character flips it, and a comma splits a cell only while it is
-                        // true, so the comma in "x,y" stays inside the cell.
-                        Boolean inQuotes = true;
+                        // Each quote character flips outsideQuotes, and a comma splits a cell only
+                        // while it is true, so the comma in "x,y" stays inside the cell.
+                        Boolean outsideQuotes = true;
 
                         while (sr.Peek() >= 0 || !string.IsNullOrEmpty(result))
                         {
                             for (int start = 0; start < arrLen; start++)
                             {
                                 if (arSLine[start] == quote)
-                                    inQuotes = !inQuotes;
+                                    outsideQuotes = !outsideQuotes;
                                 int match = 0;
                                 // match needs to be reset within a loop for multi catches in single line !!..
-                                while (inQuotes && match < delim0 && arSLine[start + match] == delimiter[match])
+                                while (outsideQuotes && match < delimiterLength && arSLine[start + match] == delimiter[match])
                                 {
                                     match++;
-                                    if (match == delim0)
+                                    if (match == delimiterLength)
                                     {
                                         // look down and see if the rows contain lines that terminate before this line because they are shorter than this rowset
                                         // could be more than one row..
@@ -580,7 +579,7 @@ namespace brabeBex
                                             overflow++;
                                             if (pattern == 1)
                                             {
-                                                for (int little = 0; little < widest; little++)
+                                                for (int little = 0; little < linesRead; little++)
                                                 {
                                                     csvRows[row].Add(null);
                                                 }
@@ -601,7 +600,7 @@ namespace brabeBex
                                                 csvRows[row].Add(line);
                                                 // Resets the state after a quoted cell closes, so
                                                 // the next cell starts as unquoted.
-                                                inQuotes = true;
+                                                outsideQuotes = true;
                                             }
                                             else
                                             {
@@ -619,7 +618,7 @@ namespace brabeBex
                                         // With a one-character delimiter this leaves start
                                         // unchanged. fromIndex then points just past the comma,
                                         // where the next cell begins.
-                                        start = start + delim0 - 1;
+                                        start = start + delimiterLength - 1;
                                         fromIndex = start + 1;
                                     }
                                 }
@@ -635,7 +634,7 @@ namespace brabeBex
                                         overflow++;
                                         if (pattern == 1)
                                         {
-                                            for (int little = 0; little < widest; little++)
+                                            for (int little = 0; little < linesRead; little++)
                                             {
                                                 csvRows[row].Add(null);
                                             }
@@ -658,7 +657,7 @@ namespace brabeBex
                                         {
                                             string line = new string(arSLine, fromIndex + 1, arrLen - fromIndex - 2).Replace(quotequote, quotestring);
                                             csvRows[row].Add(line);
-                                            inQuotes = true;
+                                            outsideQuotes = true;
                                         }
                                     }
                                     else
@@ -678,7 +677,7 @@ namespace brabeBex
                                     }
                                 }
                             }
-                            // Each new line restarts at column 0. widest counts the lines
+                            // Each new line restarts at column 0. linesRead counts the lines
                             // processed so far, and that count drives the null padding for columns
                             // that appear later.
                             result = sr.ReadLine();
@@ -694,7 +693,7 @@ namespace brabeBex
                             }
                             fromIndex = 0;
                             row = 0;
-                            widest++;
+                            linesRead++;
 
                             // during second loop if any of the cells are guaranteed to be null because clipped by initial widther row we need to concatenate some null values to the end of those rows..
                             pattern = 1;
@@ -814,55 +813,55 @@ namespace brabeBex
                 return str;
             if (e == null)
                 e = Encoding.UTF8;
-            ArrayList numArray = new ArrayList();
-            int index1 = 0;
+            ArrayList buffer = new ArrayList();
+            int index = 0;
             int length = str.Length;
-            while (index1 < length)
+            while (index < length)
             {
-                char ch = str[index1];
+                char ch = str[index];
                 // A '%' followed by another '%', or with fewer than two characters after it, is
                 // kept as a literal '%'.
-                if (ch == '%' && index1 + 2 < length && str[index1 + 1] != '%')
+                if (ch == '%' && index + 2 < length && str[index + 1] != '%')
                 {
                     // %uXXXX needs six characters in total. If there are fewer, it falls through
                     // to the two-digit branch, where 'u' fails as a hex digit and the '%' stays
                     // literal.
-                    if (str[index1 + 1] == 'u' && index1 + 5 < length)
+                    if (str[index + 1] == 'u' && index + 5 < length)
                     {
-                        int num1 = ParseHexDigitsAt(str, index1 + 2, 4);
-                        if (num1 != -1)
+                        int code = ParseHexDigitsAt(str, index + 2, 4);
+                        if (code != -1)
                         {
-                            AppendChar(numArray, (char)num1, e);
-                            // Together with the ++index1 below, this consumes all six characters
+                            AppendChar(buffer, (char)code, e);
+                            // Together with the ++index below, this consumes all six characters
                             // of %uXXXX. The two-digit branch does the same for three characters.
-                            index1 += 5;
+                            index += 5;
                         }
                         else
-                            AppendChar(numArray, '%', e);
+                            AppendChar(buffer, '%', e);
                     }
                     else
                     {
-                        int num1 = ParseHexDigitsAt(str, index1 + 1, 2);
-                        if (num1 != -1)
+                        int code = ParseHexDigitsAt(str, index + 1, 2);
+                        if (code != -1)
                         {
-                            AppendChar(numArray, (char)num1, e);
-                            index1 += 2;
+                            AppendChar(buffer, (char)code, e);
+                            index += 2;
                         }
                         else
-                            AppendChar(numArray, '%', e);
+                            AppendChar(buffer, '%', e);
                     }
                 }
                 else if (ch == '+')
                 {
-                    AppendChar(numArray, ' ', e);
+                    AppendChar(buffer, ' ', e);
                 }
                 else
                 {
-                    AppendChar(numArray, ch, e);
+                    AppendChar(buffer, ch, e);
                 }
-                ++index1;
+                ++index;
             }
-            byte[] bytes = (byte[])numArray.ToArray(typeof(byte));
+            byte[] bytes = (byte[])buffer.ToArray(typeof(byte));
             return ((Encoding)e).GetString(bytes);
         }
 
@@ -941,26 +940,26 @@ namespace brabeBex
         internal static string FindJsonValue(object key, object json)
         {
             ConnectorContext decoder = new ConnectorContext();
-            object[,] _ary = (object[,])decoder.JsonDecode((string)json, "", (string)key);
-            if (_ary != null)
+            object[,] members = decoder.JsonDecode((string)json, "", (string)key);
+            if (members != null)
             {
-                int c = _ary.GetLength(0);
-                int len2 = _ary.GetLength(1);
-                int length;
+                int rows = members.GetLength(0);
+                int count = members.GetLength(1);
+                int index;
                 // Only a result whose first dimension is 2 is searched, with keys in row 0 and
                 // values in row 1. The first key that matches wins, and any other shape or a
                 // missing key returns null.
-                if (c == 2)
+                if (rows == 2)
                 {
                     // 2 dimensional array can be assumed only confine JSON to single array...
-                    length = 0;
-                    while (length < len2)
+                    index = 0;
+                    while (index < count)
                     {
-                        if (_ary[0, length].ToString().Equals(key))
+                        if (members[0, index].ToString().Equals(key))
                         {
-                            return _ary[1, length].ToString();
+                            return members[1, index].ToString();
                         }
-                        length++;
+                        index++;
                     }
                 }
             }

@@ -16,7 +16,7 @@ namespace brabeBex
         /// and looks for key in row 0 itself, so every member is returned. Text that is not a JSON
         /// object gives null.
         /// </summary>
-        internal object JsonDecode(string json, string path, string key)
+        internal object[,] JsonDecode(string json, string path, string key)
         {
             object decoded;
             try
