@@ -881,7 +881,7 @@ namespace brabeBex
                 }
                 else if (firstColumn == 1)
                 {
-                    ColumnNames.Add(column, ResourceStrings.eHJNYN113(12522) + ColumnNameFromIndex(source));
+                    ColumnNames.Add(column, ResourceStrings.eHJNYN113(12522) + ColumnNameFromNumber(source));
                 }
                 else
                 {
@@ -969,7 +969,7 @@ namespace brabeBex
                 }
                 else if (firstColumn == 1)
                 {
-                    name = ResourceStrings.eHJNYN113(12546) + ColumnNameFromIndex(source);
+                    name = ResourceStrings.eHJNYN113(12546) + ColumnNameFromNumber(source);
                 }
                 else
                 {
@@ -1925,7 +1925,7 @@ namespace brabeBex
         /// </summary>
         internal static string ColumnNameOf(int index)
         {
-            return ColumnNameFromIndex(index + 1);
+            return ColumnNameFromNumber(index + 1);
         }
 
         /// <summary>
@@ -1933,7 +1933,7 @@ namespace brabeBex
         /// so the name is AB. Subtracting digit + 1 first keeps each division exact. 0 or less
         /// gives an empty string.
         /// </summary>
-        internal static string ColumnNameFromIndex(int number)
+        internal static string ColumnNameFromNumber(int number)
         {
             string name = "";
             decimal remaining = number;
