@@ -48,14 +48,14 @@ namespace brabeBex
         /// </summary>
         /// <param name="radioButton">The radio button.</param>
         /// <param name="tab">The tab page.</param>
-        /// <param name="org">The query parameters.</param>
-        internal TabChoice(RadioButton radioButton, TabPage tab, List<QueryParameter> org)
+        /// <param name="parameters">The query parameters.</param>
+        internal TabChoice(RadioButton radioButton, TabPage tab, List<QueryParameter> parameters)
         {
             this.RadioOption = radioButton;
             this.Page = tab;
             // This stores the caller's list itself, not a copy, so later changes to that list show
             // through Parameters.
-            this.Parameters = org;
+            this.Parameters = parameters;
         }
     }
 }
